@@ -1,0 +1,29 @@
+/*
+ * Circular easing curves built from quarter-circle arcs with Mathf.Sqrt, in (t, b, c, d) form. t
+ * must stay within 0..d, because beyond that the square root's argument turns negative and gives
+ * NaN.
+ */
+namespace easing {
+
+using UnityEngine;
+
+public class Circ {
+
+	public Circ () {}
+
+	public static float easeIn( float t, float b, float c, float d ) {
+		return -c * (Mathf.Sqrt(1 - (t /= d) * t) - 1) + b;
+	}
+
+	public static float easeOut( float t, float b, float c, float d ) {
+		return c * Mathf.Sqrt(1 - (t = t / d - 1) * t) + b;
+	}
+
+	public static float easeInOut( float t, float b, float c, float d ) {
+		if ((t /= d * 0.5f) < 1) {
+			return -c * 0.5f * (Mathf.Sqrt(1 - t * t) - 1) + b;
+		}
+		return c * 0.5f * (Mathf.Sqrt(1 - (t -= 2) * t) + 1) + b;
+	}
+}
+}
