@@ -26,7 +26,7 @@ public class TestMem : MonoBehaviour {
         yield return www;
         ab = www.assetBundle;
         GameObject.DestroyImmediate(tex, true);
-        Log.LogInfo("load2, www:{0}, ab:{1}}", www, ab);
+        Log.LogInfo("load2, www:{0}, ab:{1}", www, ab);
 
         tex = ab.Load("bg_box01_x") as Texture2D;
         Log.LogInfo("get tex, tex:{0}", tex);

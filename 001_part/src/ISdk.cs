@@ -1,0 +1,8 @@
+public interface ISdk
+{
+	bool IsSupported { get; }
+
+	void NdLogin();
+
+	PlatformSimpleInfo GetPlatformInfo();
+}

@@ -1,0 +1,24 @@
+/*
+ * Strong easing is the quintic curve, in (t, b, c, d) form.
+ */
+namespace easing {
+
+using UnityEngine;
+
+public class Strong {
+
+	public Strong(){}
+
+	public static float easeIn (float t,float b , float c, float d) {
+		return Quint.easeIn(t, b, c, d);
+	}
+
+	public static float easeOut (float t,float b , float c, float d) {
+		return Quint.easeOut(t, b, c, d);
+	}
+
+	public static float easeInOut (float t,float b , float c, float d) {
+		return Quint.easeInOut(t, b, c, d);
+	}
+}
+}
