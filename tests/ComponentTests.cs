@@ -25,7 +25,8 @@ public class ComponentTests : Scene
 
 		Engine.Frame(0.02f);
 		float left = Vector3.Distance(cam.transform.position, want);
-		Assert.InRange(left, Vector3.Distance(Vector3.zero, want) - 0.25f, Vector3.Distance(Vector3.zero, want) - 0.23f);
+		float start = Vector3.Distance(new Vector3(0, 0, 0), want);
+		Assert.InRange(left, start - 0.25f, start - 0.23f);
 		for (int i = 0; i < 50; i++)
 			Engine.Frame(0.02f);
 		Near(want, cam.transform.position);

@@ -39,7 +39,7 @@ namespace UnityEngine
 			if (mb != null)
 			{
 				Engine.behaviours.Remove(mb);
-				Engine.Send(mb, "OnDestroy", null, false);
+				Engine.Send(mb, "OnDestroy", null);
 			}
 		}
 
@@ -90,7 +90,7 @@ namespace UnityEngine
 			{
 				Engine.behaviours.Add(mb);
 				Engine.starting.Add(mb);
-				Engine.Send(mb, "Awake", null, false);
+				Engine.Send(mb, "Awake", null);
 			}
 			return c;
 		}
@@ -121,7 +121,7 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 			{
 				if (c is MonoBehaviour && (MonoBehaviour)c)
-					received |= Engine.Send((MonoBehaviour)c, methodName, value, true);
+					received |= Engine.Send((MonoBehaviour)c, methodName, value);
 			}
 			return received;
 		}
