@@ -155,7 +155,7 @@ public class Config : MonoBehaviour
 			if (fi != null)
 			{
 				object val = Convert.ChangeType(kv.Value, fi.FieldType);
-				fi.SetValue(null, val);
+				fi.SetValue(fi.IsStatic ? null : App.config, val);
 			}
 		}
 	}

@@ -88,6 +88,12 @@ public class GameLoaderControl
 		List<PlatformInfo> list = new List<PlatformInfo>();
 		ArrayList arr = MiniJSON.JsonDecode(loader.Text) as ArrayList;
 		loader.Dispose();
+		if (arr == null)
+		{
+			SetLoadingStatus(LocalLang.stat_get_platform_info_failed);
+			AppLoader.ShowLoadError(StartGame);
+			yield break;
+		}
 		foreach (Hashtable ht in arr)
 		{
 			PlatformInfo info = new PlatformInfo();

@@ -90,7 +90,7 @@ public class WWWLoader : IProgress
 	{
 		// Cleared first so that, once the attempts are used up, no request remains and CheckIsDone
 		// sees null.
-		_www = null;
+		Dispose();
 		if( _retry_times >= _max_retry )
 			return false;
 
@@ -118,7 +118,7 @@ public class WWWLoader : IProgress
 	{
 		_is_done = true;
 		_error = err;
-		_www = null;
+		Dispose();
 
         if( EnableLog )
             Log.LogError ("SetError, url:{0}, error:{1}", _cur_url, err);
