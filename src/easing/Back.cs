@@ -14,15 +14,13 @@ public class Back
 	public Back () {}
 	
 	public static float easeIn( float t, float b, float c, float d ) {
-		float a = c;
-		t = (t /= d);
-		return a * t * t * ((s + 1) * t - s) + b;
+		t /= d;
+		return c * t * t * ((s + 1) * t - s) + b;
 	}
 
 	public static float easeOut( float t, float b, float c, float d ) {
-		float a = c;
-		t = (t /= d) - 1f;
-		return a * (t * t * ((s + 1) * t + s) + 1) + b;
+		t = t / d - 1f;
+		return c * (t * t * ((s + 1) * t + s) + 1) + b;
 	}
 
 	public static float easeInOut( float t, float b, float c, float d ) {
@@ -30,11 +28,11 @@ public class Back
 
 		if ((t /= d * 0.5f) < 1) {
 			// The in-out curve scales the overshoot by 1.525 for each half.
-			a = (float)(a * 1.525f);
+			a = a * 1.525f;
 			return c * 0.5f * (t * t * ((a + 1) * t - a)) + b;
 		}
 
-		a = (float)(a * 1.525f);
+		a = a * 1.525f;
 		t -= 2;
 		return c * 0.5f * (t * t * ((a + 1) * t +  a) + 2) + b;
 	}

@@ -9,20 +9,16 @@ using UnityEngine;
 
 public class Cubic {
 
-	private const uint Power = 2;
-	
 	public Cubic(){}
 	
 	public static float easeIn (float t,float b , float c, float d) {
-		float a = c;
-		t = (t /= d);
-		return a * t * t * t + b;
+		t /= d;
+		return c * t * t * t + b;
 	}
 
 	public static float easeOut (float t,float b , float c, float d) {
-		float a = c;
-		t = (t /= d) - 1;
-		return a * (t * t * t + 1) + b;
+		t = t / d - 1;
+		return c * (t * t * t + 1) + b;
 	}
 
 	public static float easeInOut (float t,float b , float c, float d) {
