@@ -120,7 +120,7 @@ public class GameLoaderControl
 	private static string FillUrlParams(string url)
 	{
 		var args = string.Format("os_name={0}&ly_name={1}&version={2}"
-			, "android", BuilderConfig.ly_name, BuilderConfig.local_version);
+			, BuilderConfig.os_name, BuilderConfig.ly_name, BuilderConfig.local_version);
 		string sep = url.IndexOf("?") < 0 ? "?" : "&";
 		string url2 = url + sep + args;
 		Log.LogGameState("FillUrlParams, url2:{0}", url2);
