@@ -38,7 +38,7 @@ public static class App
 
     static GUIStyle _loading_style;
 
-    static GUIStyle _loading_style2;
+    static GUIStyle _loading_shadow_style;
 
     static Texture2D _loading_tex;
 
@@ -229,14 +229,14 @@ public static class App
 				_loading_style.fontSize = GUIScale.Scale(24);
 				_loading_style.wordWrap = true;
 
-                _loading_style2 = new GUIStyle(_loading_style);
-                _loading_style2.normal.textColor = Color.black;
-                _loading_style2.contentOffset = new Vector2(1, 1);
+                _loading_shadow_style = new GUIStyle(_loading_style);
+                _loading_shadow_style.normal.textColor = Color.black;
+                _loading_shadow_style.contentOffset = new Vector2(1, 1);
 			}
 
-			Rect rc2 = new Rect(0, 0, Screen.width, Screen.height - GUIScale.Scale(20));
-            GUI.Label(rc2, text, _loading_style2);
-            GUI.Label(rc2, text, _loading_style);
+			Rect text_rc = new Rect(0, 0, Screen.width, Screen.height - GUIScale.Scale(20));
+            GUI.Label(text_rc, text, _loading_shadow_style);
+            GUI.Label(text_rc, text, _loading_style);
 		}
 
 		if (NeedDrawVersion)

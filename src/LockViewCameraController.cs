@@ -14,16 +14,16 @@ public class LockViewCameraController : MonoBehaviour
 	public float angle_x = 40f;
 	public float distance = 10f;
 	GameObject _want_pos;
-	Transform t1;
-	Transform t2;
+	Transform _my_trans;
+	Transform _want_trans;
 	bool _no_anim = false;
 
 	void Awake()
 	{
 		_want_pos = new GameObject("CameraWantPos");
 		DontDestroyOnLoad(_want_pos);
-		t1 = transform;
-		t2 = _want_pos.transform;
+		_my_trans = transform;
+		_want_trans = _want_pos.transform;
 	}
 
 	void OnDestroy()
@@ -45,12 +45,12 @@ public class LockViewCameraController : MonoBehaviour
 
 		Vector3 target_pos = target.position;
 		target_pos.y += offset_y;
-		t2.position = target_pos;
-		t2.LookAt(target_pos + Vector3.forward);
-		t2.Rotate(Vector3.right * angle_x, Space.World);
-		t2.Rotate(Vector3.up * angle_y, Space.World);
-		t2.position -= distance * t2.forward;
-		Vector3 want_pos = t2.position;
+		_want_trans.position = target_pos;
+		_want_trans.LookAt(target_pos + Vector3.forward);
+		_want_trans.Rotate(Vector3.right * angle_x, Space.World);
+		_want_trans.Rotate(Vector3.up * angle_y, Space.World);
+		_want_trans.position -= distance * _want_trans.forward;
+		Vector3 want_pos = _want_trans.position;
 
 		Debug.DrawLine(want_pos, target_pos, Color.green);
 
@@ -62,18 +62,18 @@ public class LockViewCameraController : MonoBehaviour
 		}
 		else if (Time.deltaTime == 0)
 		{
-			pos = t1.position;
+			pos = _my_trans.position;
 		}
 		else
 		{
-			Vector3 my_pos = t1.position;
+			Vector3 my_pos = _my_trans.position;
 			float d = Vector3.Distance(my_pos, want_pos);
 			float time = d / speed;
 			// The fraction is deltaTime*speed/d, so the camera covers about speed units per
 			// second: for d=6, speed=12 and deltaTime=0.02 it is 0.04.
 			pos = Vector3.Lerp(my_pos, want_pos, Time.deltaTime / time);
 		}
-		t1.position = pos;
-		t1.LookAt(target_pos);
+		_my_trans.position = pos;
+		_my_trans.LookAt(target_pos);
 	}
 }

@@ -91,21 +91,21 @@ public static class VersionConfigUtils
 			}
 			
 			p = key.IndexOf('-');
-			string str1, str2;
+			string min_str, max_str;
 			if (p >= 0)
 			{
-				str1 = key.Substring(0, p);
-				str2 = key.Substring(p + 1);
+				min_str = key.Substring(0, p);
+				max_str = key.Substring(p + 1);
 			}
 			else
 			{
-				str1 = str2 = key;
+				min_str = max_str = key;
 			}
 			
 			int min_aid;
 			int max_aid;
-			if (Int32.TryParse(str1, out min_aid) && 
-				Int32.TryParse(str2, out max_aid) &&
+			if (Int32.TryParse(min_str, out min_aid) && 
+				Int32.TryParse(max_str, out max_aid) &&
 			    min_aid <= aid && aid <= max_aid)
 			{
 				ParseLine(val, ref platform_url, ref platform_version);

@@ -23,9 +23,9 @@ public static class EaseUtils
 		{ Strong.easeIn, Strong.easeOut, Strong.easeInOut }
 	};
 
-	public static EaseFunc GetEaseFunc( EaseType type1, InOutType type2 )
+	public static EaseFunc GetEaseFunc( EaseType ease_type, InOutType in_out_type )
 	{
-		return func_arr[(int)type1,(int)type2];
+		return func_arr[(int)ease_type,(int)in_out_type];
 	}
 
 	public static float GetRate( float time_pass, float duration, EaseFunc func ) {
