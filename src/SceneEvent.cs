@@ -7,8 +7,8 @@ using UnityEngine;
 public class SceneEvent
 {
 	public Component sender;	// 发送者
-	public string type;		// 类型 / type
-	public object[] args;		// 附加参数 / [extra]
+	public string type;		// 类型
+	public object[] args;		// 附加参数
 
 	public override string ToString ()
 	{
